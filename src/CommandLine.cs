@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using torneTec.ZalmeRa.ARDomainClassConverter;
 
 namespace torneTec.ZalmeRa.ARConverter
 {
@@ -168,6 +169,13 @@ namespace torneTec.ZalmeRa.ARConverter
                     return;
                 }
 
+                // A given target file is taken as it is.
+                if (arguments.Count > 2)
+                {
+                    TargetFile = Path.GetFullPath(arguments[2]);
+                    return;
+                }
+
                 // Rebuilds the full source path; for "C:\a\b.arxml" the target becomes
                 // "C:\a\b_converted.arxml".
                 var targetFile = Path.Combine(fileInfo.DirectoryName, fileInfo.Name);
@@ -176,6 +184,81 @@ namespace torneTec.ZalmeRa.ARConverter
                 targetFile = targetFile.Replace(fileInfo.Extension, "_converted" + fileInfo.Extension);
                 TargetFile = Path.GetFullPath(targetFile);
             }
+        }
+
+        /// <summary>
+        /// Does the work the arguments ask for and writes its outcome to output; returns the exit
+        /// code, 0 when the work succeeded and 1 otherwise.
+        /// </summary>
+        public int Run(TextWriter output)
+        {
+            if (HasErrors || !(IsValidateSchema || CanConvert))
+            {
+                output.Write(Errors);
+                output.WriteLine(Usage);
+                return 1;
+            }
+
+            bool succeeded;
+            try
+            {
+                succeeded = IsValidateSchema ? Validate(SourceFile, output) : Convert(SourceFile, TargetFile, output);
+            }
+            catch (Exception exception)
+            {
+                output.WriteLine(exception.Message);
+                succeeded = false;
+            }
+
+            if (succeeded)
+            {
+                output.WriteLine(ReadyMessage);
+            }
+
+            return succeeded ? 0 : 1;
+        }
+
+        /// <summary>
+        /// Converts the AUTOSAR 3.2.1 source file to the AUTOSAR 4.0.3 target file.
+        /// </summary>
+        internal static bool Convert(string sourceFile, string targetFile, TextWriter output)
+        {
+            var settings = AutosarConverterData.Create(0, sourceFile);
+            settings.TargetFilename = targetFile;
+            IAutosarConverter converter;
+
+            if (!AutosarConverterFactory.TryGetConverter(out converter, settings))
+            {
+                output.WriteLine("'{0}' is no AUTOSAR 3.2.1 file.", sourceFile);
+                return false;
+            }
+
+            var result = converter.Convert();
+            if (!result)
+            {
+                output.WriteLine(result.Exception.Message);
+                output.WriteLine(result.CustomMessage);
+                return false;
+            }
+
+            output.WriteLine("'{0}' converted to '{1}'.", sourceFile, settings.TargetFilename);
+            return true;
+        }
+
+        /// <summary>
+        /// Validates the source file against the AR 4.0.3 schema.
+        /// </summary>
+        internal static bool Validate(string sourceFile, TextWriter output)
+        {
+            List<string> messages;
+            var isValid = AR40Validator.Validate(sourceFile, out messages);
+            foreach (var message in messages)
+            {
+                output.WriteLine(message);
+            }
+
+            output.WriteLine("Validation finished - " + (isValid ? "Successful" : "faulty"));
+            return isValid;
         }
 
         /// <summary>
