@@ -4,6 +4,9 @@ using System.Threading;
 using System.Windows.Input;
 using Xunit;
 
+// FileHelper gathers files in one static list, so the view models are not used in parallel.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace torneTec.ZalmeRa.ARConverter.Tests
 {
     /// <summary>
