@@ -40,6 +40,7 @@ namespace torneTec.ZalmeRa.ARConverter
                 Text = attributes.Description,
                 Multiline = true,
                 ReadOnly = true,
+                TabStop = false,
                 ScrollBars = ScrollBars.Vertical,
                 Bounds = new Rectangle(140, 114, 270, 86)
             };

@@ -26,7 +26,6 @@ namespace torneTec.ZalmeRa.ARDomainClassConverter
         public static bool TryGetConverter(out IAutosarConverter converter, IAutosarConverterSettings settings)
         {
             converter = null;
-            settings.SchemaToSchemaTypes = SchemaToSchemaTypes.Unknown;
 
             if (IsRootElement(settings.SourceFilename, AR32ToAR40Converter.SourceNamespace))
             {
