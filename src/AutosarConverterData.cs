@@ -116,9 +116,8 @@ namespace torneTec.ZalmeRa.ARConverter
                 if (!string.IsNullOrEmpty(SourceFilename))
                 {
                     var fileInfo = new FileInfo(SourceFilename);
-                    // Replace removes every occurrence of the extension text within the name, not
-                    // only the trailing one.
-                    var filename = fileInfo.Name.Replace(fileInfo.Extension, string.Empty);
+                    // Only the trailing extension is removed; a name without one is kept whole.
+                    var filename = Path.GetFileNameWithoutExtension(fileInfo.Name);
                     return Path.Combine(fileInfo.DirectoryName, filename + "_ARConverter" + fileInfo.Extension);
                 }
 

@@ -178,10 +178,10 @@ namespace torneTec.ZalmeRa.ARConverter
 
                 // Rebuilds the full source path; for "C:\a\b.arxml" the target becomes
                 // "C:\a\b_converted.arxml".
-                var targetFile = Path.Combine(fileInfo.DirectoryName, fileInfo.Name);
-                // Replace hits every occurrence of the extension text, so a folder or name
-                // containing ".arxml" elsewhere is altered too.
-                targetFile = targetFile.Replace(fileInfo.Extension, "_converted" + fileInfo.Extension);
+                var targetFile = Path.Combine(fileInfo.DirectoryName, Path.GetFileNameWithoutExtension(fileInfo.Name));
+                // Only the name's own extension is moved behind the suffix; a name without one
+                // simply gets the suffix.
+                targetFile += "_converted" + fileInfo.Extension;
                 TargetFile = Path.GetFullPath(targetFile);
             }
         }

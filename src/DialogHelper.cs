@@ -29,7 +29,7 @@ namespace torneTec.ZalmeRa.ARConverter
                 var folderDialog = new FolderBrowserDialog();
                 // Initial folder is a fixed path; if it does not exist the dialog starts
                 // elsewhere.
-                folderDialog.SelectedPath = @"e:temp";
+                folderDialog.SelectedPath = @"e:\temp";
                 folderDialog.ShowNewFolderButton = false;
                 var result = folderDialog.ShowDialog();
 

@@ -26,6 +26,10 @@ namespace torneTec.ZalmeRa.ARConverter.Tests
             Assert.Equal(single, viewModel.ConverterItems[2].SourceFilename);
             Assert.Equal(Path.Combine(Path.GetDirectoryName(single), "c_ARConverter.arxml"), viewModel.ConverterItems[2].TargetFilename);
             Assert.Equal("3 files added.", viewModel.ListStatus);
+
+            var withoutExtension = Samples.Write(folder, "d", Samples.AR32("D"));
+            viewModel.CreateAddConvertItems(new[] { withoutExtension });
+            Assert.Equal(withoutExtension + "_ARConverter", viewModel.ConverterItems[3].TargetFilename);
         }
 
         [Fact]
