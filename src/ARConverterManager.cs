@@ -12,7 +12,7 @@ namespace torneTec.ZalmeRa.ARConverter
         #region Variables
 
         /// <summary>
-        /// The consumer tasl
+        /// The consumer task
         /// </summary>
         private Task task;
 
@@ -74,7 +74,7 @@ namespace torneTec.ZalmeRa.ARConverter
             try
             {
                 settings.SchemaToSchemaTypes = AutosarConverterFactory.SchemaToSchemaTypes.Unknown;
-                torneTec.ZalmeRa.ARDomainClassConverter.IAutosarConverter converter;
+                IAutosarConverter converter;
 
                 if (AutosarConverterFactory.TryGetConverter(out converter, settings))
                 {
