@@ -22,7 +22,7 @@ namespace torneTec.ZalmeRa.ARConverter
         /// Set only by ValidateTarget, and read together with isTargetValidation so that "Missing
         /// target file!" is added only when a target run failed for a missing file.
         /// </summary>
-        private bool ExistsTargetFile = false;
+        private bool existsTargetFile = false;
         private bool isTargetValidation = false;
 
         #endregion
@@ -106,11 +106,11 @@ namespace torneTec.ZalmeRa.ARConverter
             List<string> messages = new List<string>();
 
             isTargetValidation = true;
-            ExistsTargetFile = File.Exists(dataContext.SelectedItem.TargetFilename);
+            existsTargetFile = File.Exists(dataContext.SelectedItem.TargetFilename);
             // A missing target file counts as a failure even though no validator runs. The
             // listener then adds the missing-file line.
-            isFailed = !ExistsTargetFile;
-            if (ExistsTargetFile)
+            isFailed = !existsTargetFile;
+            if (existsTargetFile)
             {
                 dataContext.AppendLogEntry("[" + dataContext.SelectedItem.Id + "] starting target file validation '" + dataContext.SelectedItem.TargetFilename + "'");
                 ValidateAR403(dataContext.SelectedItem, messages, true);
@@ -169,9 +169,8 @@ namespace torneTec.ZalmeRa.ARConverter
             dataContext.AppendLogEntry();
             // isFailed is set both when the validator throws and when the item ends up failed, so
             // either case prints "faulty".
-            string finisheMessage = "Validation finished - " + (isFailed ? "faulty" : "Successful");
-            dataContext.AppendLogEntry(finisheMessage);
-            if (isFailed && isTargetValidation && !ExistsTargetFile)
+            dataContext.AppendLogEntry("Validation finished - " + (isFailed ? "faulty" : "Successful"));
+            if (isFailed && isTargetValidation && !existsTargetFile)
             {
                 dataContext.AppendLogEntry("Missing target file!");
             }
