@@ -40,9 +40,9 @@ namespace torneTec.ZalmeRa.ARConverter
         /// The lambda body must be a member access such as () =&gt; Name; any other expression
         /// makes the cast throw InvalidCastException.
         /// </summary>
-        public void OnPropertyChanged<T>(Expression<Func<T>> propertyExpresion)
+        public void OnPropertyChanged<T>(Expression<Func<T>> propertyExpression)
         {
-            var property = (MemberExpression) propertyExpresion.Body;
+            var property = (MemberExpression) propertyExpression.Body;
             OnPropertyChanged(property.Member.Name);
         }
 
@@ -65,13 +65,13 @@ namespace torneTec.ZalmeRa.ARConverter
             OnPropertyChanged(e.PropertyName);
         }
 
-        public void SetValue<T>(ref T refValue, T newValue, Expression<Func<T>> propertyExpresion)
+        public void SetValue<T>(ref T refValue, T newValue, Expression<Func<T>> propertyExpression)
         {
             // Object.Equals handles null on either side; an equal value raises no notification.
             if (!Equals(refValue, newValue))
             {
                 refValue = newValue;
-                OnPropertyChanged(propertyExpresion);
+                OnPropertyChanged(propertyExpression);
             }
         }
 
@@ -93,11 +93,11 @@ namespace torneTec.ZalmeRa.ARConverter
         /// Compiled out unless DEBUG is defined, so release builds never perform this check.
         /// </summary>
         [Conditional("DEBUG")]
-        internal void VerifyPropertyExpression<T>(Expression<Func<T>> propertyExpresion, MemberExpression property)
+        internal void VerifyPropertyExpression<T>(Expression<Func<T>> propertyExpression, MemberExpression property)
         {
             if( property.Member.GetType().IsAssignableFrom(typeof(System.Reflection.PropertyInfo)))
                 throw new ArgumentException(String.Format(CultureInfo.CurrentCulture, 
-                    "Invalid Property Expression {0}", propertyExpresion));
+                    "Invalid Property Expression {0}", propertyExpression));
         }
 
         #endregion
