@@ -46,7 +46,7 @@ namespace torneTec.ZalmeRa.ARConverter
                     var directory = new DirectoryInfo(fileInfo.FullName);
                     // Only the folder's own .arxml files are listed, so subfolders are not
                     // expanded further.
-                    GetDirectoryFiles(directory.GetFiles(AR_FILE_FILTER).Select(@file => @file.FullName).ToList());
+                    GetDirectoryFiles(directory.GetFiles(AR_FILE_FILTER).Select(arFile => arFile.FullName).ToList());
                 }
                 else
                 {

@@ -191,9 +191,9 @@ namespace torneTec.ZalmeRa.ARConverter
             // dropped directory adds one item per file.
             files = FileHelper.GetAllDirectoryFiles(files);
 
-            foreach (var file in files.Select(file => AutosarConverterData.Create(index++, file)))
+            foreach (var item in files.Select(file => AutosarConverterData.Create(index++, file)))
             {
-                this.ConverterItems.Add(file);
+                this.ConverterItems.Add(item);
             }
             
             RefreshListStatus();
